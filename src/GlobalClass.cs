@@ -53,9 +53,9 @@ namespace AlphaEntryLogViewer
         {
             get
             {
-                // The path always ends in a backslash, so file names are appended straight onto
-                // it.
-                return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\AlphaEntryLogViewer\\";
+                // The path always ends in a directory separator, so file names are appended straight
+                // onto it.
+                return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Path.DirectorySeparatorChar + "AlphaEntryLogViewer" + Path.DirectorySeparatorChar;
             }
         }
 

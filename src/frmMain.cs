@@ -333,7 +333,7 @@ namespace AlphaEntryLogViewer
                     {
                         try
                         {
-                            string photoPath = GlobalClass.appDataPath + "cache\\log" + id.ToString() + "_1.jpg";
+                            string photoPath = GlobalClass.appDataPath + "cache" + Path.DirectorySeparatorChar + "log" + id.ToString() + "_1.jpg";
 
                             if (!File.Exists(photoPath))
                             {
@@ -380,7 +380,7 @@ namespace AlphaEntryLogViewer
                     {
                         try
                         {
-                            string photoPath = GlobalClass.appDataPath + "cache\\log" + id.ToString() + "_2.jpg";
+                            string photoPath = GlobalClass.appDataPath + "cache" + Path.DirectorySeparatorChar + "log" + id.ToString() + "_2.jpg";
 
                             if (!File.Exists(photoPath))
                             {
@@ -867,7 +867,7 @@ namespace AlphaEntryLogViewer
         {
             try
             {
-                filename = AppLocation() + "sounds\\" + filename;
+                filename = AppLocation() + "sounds" + Path.DirectorySeparatorChar + filename;
                 sPlayer.SoundLocation = filename;
                 sPlayer.Play();
             }
@@ -885,7 +885,7 @@ namespace AlphaEntryLogViewer
             {
                 retVal = Application.ExecutablePath;
                 retVal = Path.GetDirectoryName(retVal);
-                retVal = retVal + "\\";
+                retVal = retVal + Path.DirectorySeparatorChar;
             }
             catch
             { }
@@ -1122,7 +1122,7 @@ namespace AlphaEntryLogViewer
         {
             try
             {
-                string path = GlobalClass.appDataPath + "cache\\";
+                string path = GlobalClass.appDataPath + "cache" + Path.DirectorySeparatorChar;
                 DirectoryInfo di = new DirectoryInfo(path);
                 FileInfo[] arrFileInfo = di.GetFiles("*.jpg");
                 foreach (FileInfo fi in arrFileInfo)
@@ -1331,14 +1331,14 @@ namespace AlphaEntryLogViewer
 
                 LogItem item = (LogItem)oLstLogs.SelectedItem.RowObject;
 
-                string photoPath = GlobalClass.appDataPath + "cache\\log" + item.id + "_1.jpg";
+                string photoPath = GlobalClass.appDataPath + "cache" + Path.DirectorySeparatorChar + "log" + item.id + "_1.jpg";
                 if (File.Exists(photoPath))
                 {
                     picPhoto1.Image = Image.FromFile(photoPath);
                     picPhoto1.Visible = true;
                 }
 
-                photoPath = GlobalClass.appDataPath + "cache\\log" + item.id + "_2.jpg";
+                photoPath = GlobalClass.appDataPath + "cache" + Path.DirectorySeparatorChar + "log" + item.id + "_2.jpg";
                 if (File.Exists(photoPath))
                 {
                     picPhoto2.Image = Image.FromFile(photoPath);
