@@ -598,6 +598,8 @@ namespace AlphaEntryLogViewer
             pnlSecCode.Visible = true;
             pnlSecCode.BringToFront();
             cmdDatabase.Visible = false;
+            // Enter in the code box goes to the form's AcceptButton, so it is OK while the panel shows.
+            this.AcceptButton = cmdSecCodeOK;
             txtSecCode.Text = "";
             txtSecCode.Focus();
 
@@ -608,6 +610,7 @@ namespace AlphaEntryLogViewer
         {
             pnlSecCode.Visible = false;
             cmdDatabase.Visible = true;
+            this.AcceptButton = cmdFilter;
             if (validCodeEntered)
             {
                 this.Focus();

@@ -35,7 +35,7 @@ namespace AlphaEntryLogViewer.Tests
             {
                 frmMain form = Ui.Start();
                 ObjectListView list = Ui.Find<ObjectListView>(form, "oLstLogs");
-                Assert.Equal(0, list.Items.Count);
+                Assert.Empty(list.Items);
 
                 Timer dialogs = Ui.OnDialog("frmLogin", FillAndOK);
                 Ui.Find<Button>(form, "cmdDatabase").PerformClick();
@@ -65,7 +65,7 @@ namespace AlphaEntryLogViewer.Tests
                 form = Ui.Start();
                 dialogs.Stop();
                 Assert.False(mainShownFirst);
-                Assert.Equal(1, Ui.Find<ObjectListView>(form, "oLstLogs").Items.Count);
+                Assert.Single(Ui.Find<ObjectListView>(form, "oLstLogs").Items);
             });
         }
 
