@@ -1465,11 +1465,11 @@ namespace AlphaEntryLogViewer
                     string name = saveFileDialog1.FileName;
                     if (cmsImage.Tag.ToString() == "1")
                     {
-                        picPhoto1.Image.Save(name);
+                        picPhoto1.Image.Save(name, System.Drawing.Imaging.ImageFormat.Png);
                     }
                     else
                     {
-                        picPhoto2.Image.Save(name);
+                        picPhoto2.Image.Save(name, System.Drawing.Imaging.ImageFormat.Png);
                     }
                 }
             }

@@ -110,7 +110,9 @@ namespace BrightIdeasSoftware
         public ListViewPrinter()
         {
             HeaderFormat = BlockFormat.Header(new Font("Verdana", 24F));
+            // The footer wraps so that a long one keeps its end (the program's ends with the count).
             FooterFormat = new BlockFormat();
+            FooterFormat.CanWrap = true;
             CellFormat = new BlockFormat();
             CellFormat.SetBorderPen(Sides.All, Pens.Gray);
             ListHeaderFormat = new BlockFormat();
