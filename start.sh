@@ -2,7 +2,8 @@
 # The README's start command. Builds the program and the SQL Server stand-in, starts the stand-in on
 # 127.0.0.1 (port SQL_PORT, database file SQL_DB, login SQL_USER / SQL_PASSWORD), then the program
 # under Mono. Without a display it starts Xvfb on :99 first. ALSA's null device stands in for the
-# sound card. The stand-in stops when the program closes.
+# sound card, and stubs/printer.sh starts the printer stand-in (PDFs in /tmp/cups-pdf). The SQL
+# Server stand-in stops when the program closes.
 set -eu
 cd "$(dirname "$0")"
 port=${SQL_PORT:-14330}
@@ -12,6 +13,7 @@ password=${SQL_PASSWORD:-alphaentry}
 
 dotnet build src -nologo -v q
 dotnet build stubs/SqlServer -nologo -v q
+bash stubs/printer.sh /tmp/cups-pdf || echo "no printer stand-in (needs root and cups): printing will find no printer"
 
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
