@@ -174,11 +174,14 @@ namespace AlphaEntryLogViewer
             }
         }
 
+        private static readonly object logLock = new object();
+
         public static void Log(string msg)
         {
             // Each message is written on its own thread so callers never wait on file I/O. Two
-            // quick calls may therefore reach the file in either order.
-            new Thread(() => LogT(msg)) { Name = "LogT" }.Start();
+            // quick calls may therefore reach the file in either order; they take turns, so the
+            // second does not fail on the file the first holds open and get lost.
+            new Thread(() => { lock (logLock) { LogT(msg); } }) { Name = "LogT" }.Start();
         }
 
         private static void LogT(string msg)
@@ -279,8 +282,8 @@ namespace AlphaEntryLogViewer
         }
 
         /// <summary>
-        /// Inserts a log row, stores up to two photo files against it, deletes those files, and
-        /// then queues the row. Null text arguments are stored as empty strings.
+        /// Inserts a log row, stores up to two photo files against it, deletes each file once it is
+        /// stored, and then queues the row. Null text arguments are stored as empty strings.
         /// </summary>
         public static void DBLogSave(long resId, string action, string data, string image, string image2)
         {
@@ -313,17 +316,21 @@ namespace AlphaEntryLogViewer
                 cmd.Parameters.AddWithValue("@computerName", computerName);
                 id = (long)cmd.ExecuteScalar();
                 cmd.Dispose();
-                // Photos are written in separate updates because they need the new id. Each file
-                // is deleted once SaveImage returns, even if that save only logged an error.
+                // Photos are written in separate updates because they need the new id. A file is
+                // deleted only when SaveImage stored it; after a logged error it stays.
                 if (image != "" && File.Exists(image))
                 {
-                    SaveImage(image, id, "photo");
-                    KillFile(image);
+                    if (SaveImage(image, id, "photo"))
+                    {
+                        KillFile(image);
+                    }
                 }
                 if (image2 != "" && File.Exists(image2))
                 {
-                    SaveImage(image2, id, "photo2");
-                    KillFile(image2);
+                    if (SaveImage(image2, id, "photo2"))
+                    {
+                        KillFile(image2);
+                    }
                 }
                 if (id > 0)
                 {
@@ -343,8 +350,9 @@ namespace AlphaEntryLogViewer
             }
         }
 
-        static void SaveImage(string image, long id, string field)
+        static bool SaveImage(string image, long id, string field)
         {
+            bool result = false;
             // Each photo update uses its own connection, separate from the insert.
             SqlConnection cn = new DatabaseConnection().cn;
             try
@@ -355,6 +363,7 @@ namespace AlphaEntryLogViewer
                 SqlCommand cmd = new SqlCommand("Update Logs Set " + field + " = @" + field + " Where id = " + id.ToString(), cn) { Parameters = { new SqlParameter("@" + field, imageData) } };
                 cmd.ExecuteNonQuery();
                 cmd.Dispose();
+                result = true;
             }
             catch (Exception e)
             {
@@ -364,6 +373,7 @@ namespace AlphaEntryLogViewer
             {
                 cn.Dispose();
             }
+            return result;
         }
 
         public static byte[] ReadFile(string sPath)

@@ -37,7 +37,8 @@ namespace AlphaEntryLogViewer
             catch { }
             try
             {
-                rdr.Dispose();
+                // rdr is null when the query failed; the rest is released all the same.
+                if (rdr != null) { rdr.Dispose(); }
                 cmd.Dispose();
                 cn.Dispose();
             }

@@ -24,6 +24,7 @@ namespace AlphaEntryLogViewer
                     baseKey = Registry.CurrentUser.CreateSubKey(location);
                 }
                 baseKey.SetValue(name, value);
+                baseKey.Close();
             }
             catch { }
         }
@@ -40,7 +41,10 @@ namespace AlphaEntryLogViewer
                 }
                 // If the key is missing, OpenSubKey returns null and the call throws. The catch
                 // turns that into a null result, the same as a missing value.
-                returnValue = Registry.CurrentUser.OpenSubKey(location).GetValue(name);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(location))
+                {
+                    returnValue = key.GetValue(name);
+                }
             }
             catch { }
             return returnValue;

@@ -149,6 +149,13 @@ namespace AlphaEntryLogViewer
             {
                 if (UsingSecurityCodes(4))
                 {
+                    if (!GlobalClass.dbConnected)
+                    {
+                        // The check could not reach the database: its error shows, and the code is
+                        // asked for once it can.
+                        oLstLogs.EmptyListMsg = GlobalClass.lastDBConnectionError;
+                        return;
+                    }
                     ShowSecCodePanel();
                     return;
                 }
@@ -570,6 +577,8 @@ namespace AlphaEntryLogViewer
             catch (Exception ex)
             {
                 GlobalClass.Log("UsingSecurityCodes Error - " + ex.Message);
+                // A check that fails asks for the code rather than skipping it.
+                retVal = true;
             }
             return retVal;
         }
@@ -1234,9 +1243,10 @@ namespace AlphaEntryLogViewer
 
             cboResidents.SelectedIndex = 0;
 
+            SQLSelect dataReader = null;
             try
             {
-                SQLSelect dataReader = new SQLSelect("Select id, firstName, lastName, company, suite From [AlphaEntry].[dbo].[Names] Where resType = 'R' And hide = 'False' Order By sortField", "LoadResidents");
+                dataReader = new SQLSelect("Select id, firstName, lastName, company, suite From [AlphaEntry].[dbo].[Names] Where resType = 'R' And hide = 'False' Order By sortField", "LoadResidents");
 
                 while (dataReader.rdr.Read())
                 {
@@ -1278,6 +1288,7 @@ namespace AlphaEntryLogViewer
             catch (Exception ex)
             {
                 GlobalClass.Log("LoadResidents Error - " + ex.Message);
+                if (dataReader != null) { dataReader.Close(); }
             }
         }
 
@@ -1331,6 +1342,9 @@ namespace AlphaEntryLogViewer
             {
                 picPhoto1.Visible = false;
                 picPhoto2.Visible = false;
+                // The previous row's pictures are released, and with them their cache files.
+                if (picPhoto1.Image != null) { Image old = picPhoto1.Image; picPhoto1.Image = null; old.Dispose(); }
+                if (picPhoto2.Image != null) { Image old = picPhoto2.Image; picPhoto2.Image = null; old.Dispose(); }
 
                 LogItem item = (LogItem)oLstLogs.SelectedItem.RowObject;
 

@@ -98,6 +98,12 @@ namespace AlphaEntryLogViewer.Tests
             Assert.Equal(photo, db.Scalar("Select photo From Logs"));
             Assert.Equal(db.Scalar("Select id From Logs"), db.Scalar("Select recordId From UpdateQueue Where tableName = 'Logs'"));
             Assert.False(File.Exists(file));
+
+            db.Exec("Alter Table Logs Drop Column photo2");
+            File.WriteAllBytes(file, photo);
+            GlobalClass.DBLogSave(7, "Tenant Access", "door", null, file);
+            Assert.Equal(2, db.Scalar("Select Count(id) From Logs"));
+            Assert.True(File.Exists(file), "a photo that could not be stored is kept");
         }
     }
 }

@@ -100,6 +100,25 @@ namespace AlphaEntryLogViewer.Tests
         }
 
         [Fact]
+        public void ACodeCheckThatFailsShowsTheErrorOrAsksForTheCodeButNeverOpensTheLogs()
+        {
+            db.Login("wrong");
+            Ui.Run(() =>
+            {
+                frmMain form = Ui.Start();
+                ObjectListView list = Ui.Find<ObjectListView>(form, "oLstLogs");
+                Assert.False(Ui.Find<Panel>(form, "pnlSecCode").Visible);
+                Assert.Contains("Login failed for user 'sa'.", list.EmptyListMsg);
+
+                db.Login(SqlStandIn.Password);
+                db.Exec("Alter Table TenantAccess Rename To TenantAccessOff");
+                Ui.Find<Button>(form, "cmdFilter").PerformClick();
+                Assert.True(Ui.Find<Panel>(form, "pnlSecCode").Visible);
+                Assert.Empty(list.Items);
+            });
+        }
+
+        [Fact]
         public void KeypadCodesMapLettersToPhoneKeys()
         {
             Ui.Run(() =>
