@@ -351,11 +351,11 @@ namespace AlphaEntryLogViewer
                                 long retval = dataReader.rdr.GetBytes(5, startIndex, outByte, 0, buffer);
                                 FileStream fs = new FileStream(photoPath, FileMode.OpenOrCreate, FileAccess.Write);
                                 BinaryWriter bw = new BinaryWriter(fs);
-                                while (retval == (long)buffer)
+                                while (retval == buffer)
                                 {
                                     bw.Write(outByte);
                                     bw.Flush();
-                                    startIndex += (long)buffer;
+                                    startIndex += buffer;
                                     retval = dataReader.rdr.GetBytes(5, startIndex, outByte, 0, buffer);
                                 }
                                 bw.Write(outByte, 0, (int)retval);
@@ -398,11 +398,11 @@ namespace AlphaEntryLogViewer
                                 long retval = dataReader.rdr.GetBytes(6, startIndex, outByte, 0, buffer);
                                 FileStream fs = new FileStream(photoPath, FileMode.OpenOrCreate, FileAccess.Write);
                                 BinaryWriter bw = new BinaryWriter(fs);
-                                while (retval == (long)buffer)
+                                while (retval == buffer)
                                 {
                                     bw.Write(outByte);
                                     bw.Flush();
-                                    startIndex += (long)buffer;
+                                    startIndex += buffer;
                                     retval = dataReader.rdr.GetBytes(6, startIndex, outByte, 0, buffer);
                                 }
                                 bw.Write(outByte, 0, (int)retval);
@@ -644,7 +644,7 @@ namespace AlphaEntryLogViewer
 
         private int WindowHeight()
         {
-            int retVal = (this.ClientSize.Height);
+            int retVal = this.ClientSize.Height;
 
             if (this.WindowState == FormWindowState.Minimized || (this.FormBorderStyle == FormBorderStyle.None && this.WindowState == FormWindowState.Maximized))
             {
@@ -1307,7 +1307,7 @@ namespace AlphaEntryLogViewer
                 while (dataReader.rdr.Read())
                 {
                     int entryId = Convert.ToInt32(dataReader.rdr["entryId"]);
-                    string entryName = dataReader.rdr["entryName"].ToString(); ;
+                    string entryName = dataReader.rdr["entryName"].ToString();
 
                     cboEntries.Items.Add(entryName + new string(' ', 100) + entryId.ToString());
                 }
