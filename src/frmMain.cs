@@ -851,10 +851,10 @@ namespace AlphaEntryLogViewer
         {
             try
             {
-                string ipAddress = "";
-                string macAddress = "";
+                string image = "";
+                string image2 = "";
 
-                GlobalClass.DBLogSave(resId, action, data, ipAddress, macAddress);
+                GlobalClass.DBLogSave(resId, action, data, image, image2);
             }
             catch { }
         }
